@@ -1,0 +1,4 @@
+using System;
+public interface IApplyInteractionInputService {
+    event Action OnApplyInteraction;
+}

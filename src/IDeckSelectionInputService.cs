@@ -1,0 +1,9 @@
+using System;
+public enum DeckSelectionInputDirection {
+    Next,
+    Previous
+}
+
+public interface IDeckSelectionInputService {
+    event Action<DeckSelectionInputDirection> OnDeckSelectionInput;
+}

@@ -1,0 +1,5 @@
+/// <summary>
+/// Marks a class that the ServiceLocator holds.
+/// </summary>
+public interface IGameService {
+}

@@ -1,0 +1,4 @@
+using UnityEngine;
+public interface ILogService {
+    void LogFormat(LogType logType, string format, params object[] args);
+}

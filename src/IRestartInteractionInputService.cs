@@ -1,0 +1,4 @@
+using System;
+public interface IRestartInteractionInputService {
+    event Action OnRestartInteractionInputService;
+}

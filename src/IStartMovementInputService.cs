@@ -1,0 +1,4 @@
+using System;
+public interface IStartMovementInputService {
+    event Action OnStartMovementInteraction;
+}
