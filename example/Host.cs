@@ -1,5 +1,6 @@
 // The host program's part of the Unity player: builds the prefabs and the Gameplay scene in code, in
 // place of the scene and prefab assets, turns typed commands into input and prints the board.
+using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using System.Text;
@@ -28,6 +29,8 @@ public static class Host
     public static Transform Grid { get; private set; }
     public static Transform Cursor { get; private set; }
     public static Transform Deck { get; private set; }
+
+    public static Cell[] Cells => Grid.Cast<Transform>().Select(t => t.GetComponent<Cell>()).Where(c => c != null).ToArray();
 
     /// <summary>
     /// Loads the Gameplay scene and runs until it has started; once a run.
@@ -81,18 +84,19 @@ public static class Host
     /// </summary>
     public static string Board()
     {
-        Cell[] cells = Grid.Cast<Transform>().Select(t => t.GetComponent<Cell>()).Where(c => c != null).ToArray();
+        Dictionary<Vector2Int, Cell> cells = Cells.ToDictionary(c => Round(c.transform.localPosition));
         Vector2Int walker = Round(Grid.Cast<Transform>().First(t => t.GetComponent<Player>() != null).localPosition);
         Vector2Int cursor = Round(Cursor.localPosition);
         StringBuilder board = new StringBuilder();
-        for (int y = cells.Max(c => Round(c.transform.localPosition).y); y >= cells.Min(c => Round(c.transform.localPosition).y); y--)
+        for (int y = cells.Keys.Max(p => p.y); y >= cells.Keys.Min(p => p.y); y--)
         {
             StringBuilder row = new StringBuilder();
-            for (int x = cells.Min(c => Round(c.transform.localPosition).x); x <= cells.Max(c => Round(c.transform.localPosition).x); x++)
+            for (int x = cells.Keys.Min(p => p.x); x <= cells.Keys.Max(p => p.x); x++)
             {
                 Vector2Int pos = new Vector2Int(x, y);
-                Cell cell = cells.FirstOrDefault(c => Round(c.transform.localPosition) == pos && c.transform.localScale.x > 0);
-                string mark = pos == walker ? "@" : cell == null ? " " : Mark(cell);
+                // A cell that fell away has a scale of zero.
+                bool standing = cells.TryGetValue(pos, out Cell cell) && cell.transform.localScale.x > 0;
+                string mark = pos == walker ? "@" : standing ? Mark(cell) : " ";
                 row.Append(pos == cursor ? $"[{mark}]" : $" {mark} ");
             }
             board.AppendLine(row.ToString().TrimEnd());

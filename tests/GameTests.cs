@@ -50,7 +50,7 @@ public class GameTests
     {
         string log = Play("restart");
 
-        Cell[] cells = Host.Grid.Cast<Transform>().Select(t => t.GetComponent<Cell>()).Where(c => c != null).ToArray();
+        Cell[] cells = Host.Cells;
         Assert.Equal(8, cells.Length);
         Assert.All(cells.Where(c => c.Type != CellType.PlayArea), c => Assert.Equal(ItemType.Root, c.CurrentItem.GetItemType()));
         Assert.Equal(LevelOne, Host.Board());
@@ -88,12 +88,12 @@ public class GameTests
     public void ApplyPlantsTheSelectedTreeUntilTheDeckIsEmpty()
     {
         Play("restart");
-        BaseItem startRoot = Host.Grid.Cast<Transform>().Select(t => t.GetComponent<Cell>()).First(c => c?.Type == CellType.Start).CurrentItem;
+        BaseItem startRoot = Host.Cells.First(c => c.Type == CellType.Start).CurrentItem;
 
         string log = Play("next", "apply");
         Assert.Equal("    r  r  .\n @ [T] r  .  G\nDeck: <1x3>", Host.Board());
         Assert.Contains("[audio] TreePlant", log);
-        Assert.NotSame(startRoot, Host.Grid.Cast<Transform>().Select(t => t.GetComponent<Cell>()).First(c => c?.Type == CellType.Start).CurrentItem);
+        Assert.NotSame(startRoot, Host.Cells.First(c => c.Type == CellType.Start).CurrentItem);
 
         Play("apply");
         string board = Host.Board();
