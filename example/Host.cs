@@ -1,6 +1,5 @@
 // The host program's part of the Unity player: builds the prefabs and the Gameplay scene in code, in
 // place of the scene and prefab assets, turns typed commands into input and prints the board.
-using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using System.Text;
@@ -84,14 +83,18 @@ public static class Host
     /// </summary>
     public static string Board()
     {
-        Dictionary<Vector2Int, Cell> cells = Cells.ToDictionary(c => Round(c.transform.localPosition));
+        GridArray<Cell> cells = new GridArray<Cell>();
+        foreach (Cell cell in Cells)
+        {
+            cells.Add(Round(cell.transform.localPosition), cell);
+        }
         Vector2Int walker = Round(Grid.Cast<Transform>().First(t => t.GetComponent<Player>() != null).localPosition);
         Vector2Int cursor = Round(Cursor.localPosition);
         StringBuilder board = new StringBuilder();
-        for (int y = cells.Keys.Max(p => p.y); y >= cells.Keys.Min(p => p.y); y--)
+        for (int y = cells.UpperBound.y; y >= cells.LowerBound.y; y--)
         {
             StringBuilder row = new StringBuilder();
-            for (int x = cells.Keys.Min(p => p.x); x <= cells.Keys.Max(p => p.x); x++)
+            for (int x = cells.LowerBound.x; x <= cells.UpperBound.x; x++)
             {
                 Vector2Int pos = new Vector2Int(x, y);
                 // A cell that fell away has a scale of zero.
