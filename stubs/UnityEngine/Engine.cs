@@ -1,7 +1,6 @@
 // Stand-in for the Unity engine's logging, attributes, renderers, audio and resource loading: the
 // members this game calls. Nothing is drawn; the audio sources print the clip they play.
 using System;
-using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Text.Json;
@@ -34,13 +33,14 @@ namespace UnityEngine
 
     public class Texture2D : Object { }
 
+    /// <summary>
+    /// The stand-in draws nothing, so nothing reads a material's values.
+    /// </summary>
     public class Material : Object
     {
-        private readonly Dictionary<string, object> properties = new Dictionary<string, object>();
+        public void SetFloat(string name, float value) { }
 
-        public void SetFloat(string name, float value) { properties[name] = value; }
-
-        public void SetTexture(string name, Texture2D value) { properties[name] = value; }
+        public void SetTexture(string name, Texture2D value) { }
     }
 
     public class SpriteRenderer : Component
