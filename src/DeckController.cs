@@ -13,6 +13,8 @@ public class DeckController : MonoBehaviour {
     /// </summary>
     public TreeData CurrentSelection => deck[selectedCardIndex].TreeData;
 
+    public bool IsEmpty => deck.Count == 0;
+
     private int selectedCardIndex {
         get => _selectedCardIndex;
 
@@ -52,13 +54,16 @@ public class DeckController : MonoBehaviour {
             deck.Add(deckCard);
         }
 
-        // Each call adds another subscription, so loading a second level makes one input move the
-        // selection more than once.
+        // The service outlives the scene, so OnDestroy removes this subscription again.
         IDeckSelectionInputService deckSelectionInputService = ServiceLocator.Current.Get<IDeckSelectionInputService>();
         deckSelectionInputService.OnDeckSelectionInput += OnDeckSelectionInput;
 
         // The index is not reset here and it must be in range for the new deck.
         UpdateCardSelection();
+    }
+
+    private void OnDestroy() {
+        ServiceLocator.Current.Get<IDeckSelectionInputService>().OnDeckSelectionInput -= OnDeckSelectionInput;
     }
 
     private void OnDeckSelectionInput(DeckSelectionInputDirection inputDirection) {

@@ -82,6 +82,9 @@ public class GameTests
 
         Play("previous");
         Assert.Equal(new[] { 1f, 1.2f }, Host.Deck.Cast<Transform>().Select(card => card.localScale.x));
+
+        // Decks of the scenes that reloads destroyed no longer hear the input.
+        Assert.Equal(1, Count(Play("restart", "next"), "Increment value"));
     }
 
     [Fact]
@@ -98,7 +101,7 @@ public class GameTests
         Play("apply");
         string board = Host.Board();
         log = Play("apply");
-        Assert.Contains("ArgumentOutOfRangeException", log);
+        Assert.DoesNotContain("Exception", log);
         Assert.Equal(board, Host.Board());
         Play("restart");
     }
@@ -117,6 +120,7 @@ public class GameTests
         Host.Perform("start");
         Frames(2);
         Assert.Equal("    r [T] r\n S  r  r  r  @\nDeck: <1x3>", Host.Board());
+        Host.Perform("start");
         Host.Settle();
         Assert.StartsWith("    .  .  .  .  G\n", Host.Board());
 

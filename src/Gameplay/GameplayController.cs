@@ -46,6 +46,7 @@ namespace Gameplay
         
         LevelData _levelData;
         Vector2Int _selectedPos;
+        bool _movementStarted;
         
         /// <summary>
         /// Static so it survives the scene reload; LevelWin bumps it, so the reloaded scene reads
@@ -255,6 +256,8 @@ namespace Gameplay
 
         private void OnApply()
         {
+            if (_deckController.IsEmpty) return;
+
             var targetCell = _grid[_selectedPos];
             var type = _deckController.CurrentSelection;
             
@@ -293,6 +296,9 @@ namespace Gameplay
 
         private void OnMovementStart()
         {
+            // A level is run once, so another press while the player walks or waits is ignored.
+            if (_movementStarted) return;
+            _movementStarted = true;
             Debug.Log("Movement Start");
             
             foreach (var cell in _grid)
