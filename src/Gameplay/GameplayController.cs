@@ -301,10 +301,9 @@ namespace Gameplay
             _movementStarted = true;
             Debug.Log("Movement Start");
             
-            foreach (var cell in _grid)
+            foreach (var (_, cell) in _grid)
             {
-                // The grid enumerates tuples; Item2 is the cell.
-                cell.Item2.OnMovementStart();
+                cell.OnMovementStart();
             }
             
             _audioManager.Play(AudioType.BoardFall);
