@@ -1,4 +1,4 @@
 using System;
 public interface IRestartInteractionInputService {
-    event Action OnRestartInteractionInputService;
+    event Action OnRestartInteraction;
 }

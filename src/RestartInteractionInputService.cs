@@ -5,10 +5,10 @@ public class RestartInteractionInputService : IRestartInteractionInputService, I
         playerInputService.PlayerInput.Player.Restart.performed += OnRestartPerformed;
     }
 
-    public event Action OnRestartInteractionInputService;
+    public event Action OnRestartInteraction;
 
     /// <summary>
     /// With no subscriber the input is dropped.
     /// </summary>
-    private void OnRestartPerformed(InputAction.CallbackContext context) { OnRestartInteractionInputService?.Invoke(); }
+    private void OnRestartPerformed(InputAction.CallbackContext context) { OnRestartInteraction?.Invoke(); }
 }

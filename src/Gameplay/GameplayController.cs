@@ -61,7 +61,7 @@ namespace Gameplay
             ServiceLocator.Current.Get<IGridInputController>().OnGridPointerInput += OnPointerMove;
             ServiceLocator.Current.Get<IApplyInteractionInputService>().OnApplyInteraction += OnApply;
             ServiceLocator.Current.Get<IStartMovementInputService>().OnStartMovementInteraction += OnMovementStart;
-            ServiceLocator.Current.Get<IRestartInteractionInputService>().OnRestartInteractionInputService += OnRestartRequested;
+            ServiceLocator.Current.Get<IRestartInteractionInputService>().OnRestartInteraction += OnRestartRequested;
             
             _levelData = LevelReader.GetLevel(_levelId);
 
@@ -82,7 +82,7 @@ namespace Gameplay
             ServiceLocator.Current.Get<IGridInputController>().OnGridPointerInput -= OnPointerMove;
             ServiceLocator.Current.Get<IApplyInteractionInputService>().OnApplyInteraction -= OnApply;
             ServiceLocator.Current.Get<IStartMovementInputService>().OnStartMovementInteraction -= OnMovementStart;
-            ServiceLocator.Current.Get<IRestartInteractionInputService>().OnRestartInteractionInputService -= OnRestartRequested;
+            ServiceLocator.Current.Get<IRestartInteractionInputService>().OnRestartInteraction -= OnRestartRequested;
         }
 
         private void BuildGrid(LevelData levelData)
