@@ -55,8 +55,7 @@ public class DeckController : MonoBehaviour {
         }
 
         // The service outlives the scene, so OnDestroy removes this subscription again.
-        IDeckSelectionInputService deckSelectionInputService = ServiceLocator.Current.Get<IDeckSelectionInputService>();
-        deckSelectionInputService.OnDeckSelectionInput += OnDeckSelectionInput;
+        ServiceLocator.Current.Get<IDeckSelectionInputService>().OnDeckSelectionInput += OnDeckSelectionInput;
 
         // The index is not reset here and it must be in range for the new deck.
         UpdateCardSelection();
@@ -81,8 +80,7 @@ public class DeckController : MonoBehaviour {
 
     private void UpdateCardSelection()
     {
-        DeckCard currentDeckCard = deck[selectedCardIndex];
-        currentDeckCard.Select();
+        deck[selectedCardIndex].Select();
     }
 
     private void IncreaseIndex()

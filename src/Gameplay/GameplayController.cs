@@ -222,7 +222,6 @@ namespace Gameplay
         
         private void OnPointerMove(GridPointerInputDirection direction)
         {
-            var currentPos = _selectedPos;
             Vector2Int addition;
             switch (direction)
             {
@@ -243,7 +242,7 @@ namespace Gameplay
                     break;
             }
 
-            var targetPos = currentPos + addition;
+            var targetPos = _selectedPos + addition;
             
             // Start and goal are in the grid too, hence the separate check below.
             if(!_grid.Contains(targetPos)) return;
