@@ -258,13 +258,13 @@ namespace Gameplay
             if (_deckController.IsEmpty) return;
 
             var targetCell = _grid[_selectedPos];
-            var type = _deckController.CurrentSelection;
+            var treeData = _deckController.CurrentSelection;
             
             var tree = Instantiate(_treePrefab, targetCell.transform).GetComponent<TreeItem>();
             tree.transform.localPosition = Vector3.zero;
             // Trees sort far above cells (10000 - y*10), e.g. y = 2 gives 9980 against the cell's
             // 980.
-            tree.Prepare(type, 1000*10 - _selectedPos.y*10);
+            tree.Prepare(treeData, 1000*10 - _selectedPos.y*10);
             
             _deckController.ApplyCurrentCard();
             _audioManager.Play(AudioType.TreePlant);
@@ -272,9 +272,9 @@ namespace Gameplay
             targetCell.CurrentItem = tree;
 
             // Integer division: width 3 spans x-1..x+1, and width 4 spans x-2..x+2.
-            for (int x = -type.Width / 2; x <= type.Width / 2; x++)
+            for (int x = -treeData.Width / 2; x <= treeData.Width / 2; x++)
             {
-                for (int y = -type.Height / 2; y <= type.Height / 2; y++)
+                for (int y = -treeData.Height / 2; y <= treeData.Height / 2; y++)
                 {
                     // The centre holds the tree, so no root is put there.
                     if (x == 0 && y == 0) continue;
